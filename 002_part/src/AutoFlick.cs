@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class AutoFlick
+{
+    private void Start()
+    {
+
+    }
+
+    private void Update()
+    {
+    }
+}
