@@ -189,6 +189,7 @@ public class GameSceneManager : MonoBehaviour {
     
     void prepareScene() {
 		gameMode = currentActivity.Call<int>("getGameModel");
+		rule = Rule.createRule(gameMode);
         
 
         GUI_Texture_score_object.animation.Stop();
@@ -236,10 +237,10 @@ public class GameSceneManager : MonoBehaviour {
         GUI_Texture_flick_result.active = true;
         GUI_Texture_flick_result.transform.position = word_go_position;
         GUI_Texture_flick_result.guiTexture.color = flickResultColor;
-        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_PERFECT);
-        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_GOOD);
-        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_GREAT);
-        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_GO);
+        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_PERFECT);
+        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GOOD);
+        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GREAT);
+        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GO);
         GUI_Texture_flick_result.animation.Play();
         
         consecutiveGoal = 0;
@@ -288,16 +289,16 @@ public class GameSceneManager : MonoBehaviour {
         /*Score Addition Animation*/
         if (consecutiveGoal >= 10) {
             Game_plane_score_addition.active = true;
-			Game_plane_score_addition.renderer.material.mainTexture = WordTexture.getWordTexture(WordTexture.SCORE_4);
+			Game_plane_score_addition.renderer.material.mainTexture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_MULTI_4);
 			scoreAddition = 4;
 			
         } else if (consecutiveGoal >= 6) {
             Game_plane_score_addition.active = true;
-			Game_plane_score_addition.renderer.material.mainTexture = WordTexture.getWordTexture(WordTexture.SCORE_3);
+			Game_plane_score_addition.renderer.material.mainTexture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_MULTI_3);
 			scoreAddition = 3;
         } else if (consecutiveGoal >= 3) {
             Game_plane_score_addition.active = true;
-			Game_plane_score_addition.renderer.material.mainTexture = WordTexture.getWordTexture(WordTexture.SCORE_2);
+			Game_plane_score_addition.renderer.material.mainTexture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_MULTI_2);
 			scoreAddition = 2;
         } else {
 			scoreAddition = 1;
@@ -652,7 +653,7 @@ public class GameSceneManager : MonoBehaviour {
             GUI_Texture_flick_result.active = true;
             GUI_Texture_flick_result.transform.position = flick_result_position;
             GUI_Texture_flick_result.guiTexture.color = flickResultColor;
-            GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_PERFECT);
+            GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_PERFECT);
             GUI_Texture_flick_result.animation.Play();
             if (soundOn) {
                 audio.clip = perfectSound;
@@ -663,7 +664,7 @@ public class GameSceneManager : MonoBehaviour {
             GUI_Texture_flick_result.active = true;
             GUI_Texture_flick_result.transform.position = flick_result_position;
             GUI_Texture_flick_result.guiTexture.color = flickResultColor;
-            GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_GREAT);
+            GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GREAT);
             GUI_Texture_flick_result.animation.Play();
             if (soundOn) {
                 audio.clip = greatSound; 
@@ -673,7 +674,7 @@ public class GameSceneManager : MonoBehaviour {
             GUI_Texture_flick_result.active = true;
             GUI_Texture_flick_result.transform.position = flick_result_position;
             GUI_Texture_flick_result.guiTexture.color = flickResultColor;
-            GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_GOOD);
+            GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GOOD);
             GUI_Texture_flick_result.animation.Play();
             if (soundOn) {
                 audio.clip = goodSound;
@@ -703,7 +704,7 @@ public class GameSceneManager : MonoBehaviour {
         GUI_Texture_flick_result.active = true;
         GUI_Texture_flick_result.transform.position = flick_result_position;
         GUI_Texture_flick_result.guiTexture.color = flickResultColor;
-        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_LOST);
+        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_MISSED);
         GUI_Texture_flick_result.animation.Play();
 
         currentSceneManager.onMissed();
@@ -743,6 +744,7 @@ public class GameSceneManager : MonoBehaviour {
 	}
 
 	void dismissDistanceInfo() {
+		gui_hint_text_distance.active = false;
 	}
 
 	void showWindInfo() {
@@ -758,10 +760,13 @@ public class GameSceneManager : MonoBehaviour {
 			gui_hint_text_wind.guiText.text = (ruleData.wind_speed * (-1)).ToString ();
 		} else {
 			gui_hint_texture_wind.active = false;
+			gui_hint_text_wind.active = true;
 			gui_hint_text_wind.guiText.text = "0";
 		}
 	}
 	void dismissWindInfo() {
+		gui_hint_texture_wind.active = false;
+		gui_hint_text_wind.active = false;
 	}    
 
     void onQuit() {
@@ -781,7 +786,7 @@ public class GameSceneManager : MonoBehaviour {
         GUI_Texture_time_up_board.active = false;
         GUI_Texture_flick_result.transform.position = word_go_position;
         GUI_Texture_flick_result.guiTexture.color = flickResultColor;
-        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.WORD_GO);
+        GUI_Texture_flick_result.guiTexture.texture = WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GO);
         GUI_Texture_flick_result.active = false;
 
         currentSceneManager.currentScore = 0;
