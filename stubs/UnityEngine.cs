@@ -333,7 +333,6 @@ public static class Engine {
 	}
 
 	public static void Frame() {
-		Time.deltaTime = step;
 		foreach (MonoBehaviour script in Scripts()) {
 			if (!script.started && script.gameObject.active) {
 				script.started = true;

@@ -51,8 +51,6 @@ public struct Vector3 {
 		currentVelocity = (currentVelocity - temp * omega) * decay;
 		return target + (change + temp) * decay;
 	}
-
-	public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
 }
 
 public struct Quaternion {
