@@ -50,10 +50,10 @@ public class Scene {
 			Add(digit, timeAttack).AddComponent<GUITexture>();
 		}
 		Add("GUI_Texture_high_score_object", null).AddComponent<Animation>();
+		Add("score_particle", null);
 		GameObject score = Add("GUI_Texture_score_object", null);
 		score.AddComponent<Animation>();
 		score.AddComponent<ScoreAnimation>();
-		Add("score_particle", null);
 		GameObject textStuff = Add("GameObject_Text_Stuff", null);
 		Digits("GUI_Texture_score_vaue_", textStuff);
 		Digits("GUI_Texture_High_score_vaue_", textStuff);

@@ -141,7 +141,10 @@ public class GameTests {
 		Assert.Equal("1", scene.Shown(time));
 		Kick(scene, true);
 		scene.Tap();
+		GameObject particle = GameObject.Find("score_particle");
+		particle.active = false;
 		scene.Run(60f);
+		Assert.True(particle.active);
 		Assert.Equal("000", scene.Shown(time) + scene.Shown("GUI_Texture_second_1") + scene.Shown("GUI_Texture_second_2"));
 		Assert.True(scene.activity.featureViewShown);
 		Assert.Equal("time_up", scene.Shown("GUI_Textrure_time_up_object"));
@@ -186,6 +189,11 @@ public class GameTests {
 		scene.New(1);
 		Assert.Equal("0", Score(scene));
 		Assert.Equal("1", PartsTests.Digits(scene, "GUI_Texture_High_score_vaue_"));
+		StatisticsPreference.setTimeAttackHighScore(7);
+		scene.Back();
+		scene.New(3);
+		scene.Back();
+		Assert.Equal(new[] { 7, 1 }, new[] { StatisticsPreference.getTimeAttackHighScore(), StatisticsPreference.getThreeLivesHighScore() });
 	}
 
 	[Fact]

@@ -77,6 +77,8 @@ public class PartsTests {
 		timer.elapse(50f);
 		Assert.Equal("000", shown());
 		Assert.True(timer.TearOut());
+		timer.begin();
+		Assert.False(timer.TearOut());
 	}
 
 	[Fact]

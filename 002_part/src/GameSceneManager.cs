@@ -801,7 +801,7 @@ public class GameSceneManager : MonoBehaviour {
                 StatisticsPreference.setTimeAttackHighScore(currentScore);
                 break;
             case PLAY_MODEL_THREE_LIVES :
-                StatisticsPreference.setTimeAttackHighScore(currentScore);
+                StatisticsPreference.setThreeLivesHighScore(currentScore);
                 break;
         }
     }

@@ -1,14 +1,16 @@
 /*
  * Holds score GUI fields; endAnimation only reactivates the scene object named score_particle,
- * which it looks up by name.
+ * which it looks up by name when it wakes, while that object is still active.
  */
 using UnityEngine;
 
 public class ScoreAnimation : MonoBehaviour {
 	private GameObject GUI_Text_score_title;
 	private GameObject[] GUI_Texture_score_vaue;
+	private GameObject score_particle;
 	
 	void Awake(){
+		score_particle=GameObject.Find("score_particle");
 	}
 	
 	private void startAnimation(){
@@ -16,6 +18,6 @@ public class ScoreAnimation : MonoBehaviour {
 	
 	
 	public void endAnimation(){
-		GameObject.Find("score_particle").active=true;
+		score_particle.active=true;
 	}
 }

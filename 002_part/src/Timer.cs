@@ -79,6 +79,7 @@ public class Timer {
 	/// </summary>
 	public void begin(){
 		totalTime=beginTime;
+		hasEnd=false;
 		paused=true;
 	}
 	
