@@ -73,12 +73,12 @@ public class PartsTests {
 		timer.elapse(14.5f);
 		timer.elapse(0.2f);
 		Assert.Equal("045", shown());
-		Assert.False(timer.TearOut());
+		Assert.False(timer.isTimeOut());
 		timer.elapse(50f);
 		Assert.Equal("000", shown());
-		Assert.True(timer.TearOut());
+		Assert.True(timer.isTimeOut());
 		timer.begin();
-		Assert.False(timer.TearOut());
+		Assert.False(timer.isTimeOut());
 	}
 
 	[Fact]
@@ -99,10 +99,10 @@ public class PartsTests {
 		Assert.Equal("go", go.name);
 		Assert.Same(go, WordTexture.getWordTexture(WordTexture.TEXTURE_WORD_GO));
 		Assert.Null(WordTexture.getWordTexture(0));
-		Texture2D seven = NumberTextureFinder.getNumberTexture2(7);
+		Texture2D seven = NumberTextureFinder.getNumberTexture(7);
 		Assert.Equal("7", seven.name);
-		Assert.Same(seven, NumberTextureFinder.getNumberTexture2(7));
-		Assert.Null(NumberTextureFinder.getNumberTexture2(-1));
-		Assert.Null(NumberTextureFinder.getNumberTexture2(10));
+		Assert.Same(seven, NumberTextureFinder.getNumberTexture(7));
+		Assert.Null(NumberTextureFinder.getNumberTexture(-1));
+		Assert.Null(NumberTextureFinder.getNumberTexture(10));
 	}
 }

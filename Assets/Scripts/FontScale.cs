@@ -31,11 +31,11 @@ public class FontScale : MonoBehaviour {
 			if(XHDPI==screenType){
 				handleXHDPIFont();
 			}else if(HDPI==screenType){
-				handlerHDPIFont();
+				handleHDPIFont();
 			}else if(MDPI==screenType){
-				handlerMDPIFont();
+				handleMDPIFont();
 			}else {
-				handlerLDPIFont();
+				handleLDPIFont();
 			}
 		}
 		
@@ -50,14 +50,14 @@ public class FontScale : MonoBehaviour {
 			}
 		}
 		
-		private void handlerHDPIFont(){
+		private void handleHDPIFont(){
 		
 		}
 		
 		/// <summary>
 		/// Each font goes down a size; LDPI goes down further.
 		/// </summary>
-		private void handlerMDPIFont(){
+		private void handleMDPIFont(){
 			if(this.guiText.font.name=="ARLRDBD24"){
 				this.guiText.font=Resources.Load("fonts/ARLRDBD18",typeof(Font)) as Font;
 			}else if(this.guiText.font.name=="ARLRDBD18"){
@@ -65,7 +65,7 @@ public class FontScale : MonoBehaviour {
 			}
 		}
 		
-		private void handlerLDPIFont(){
+		private void handleLDPIFont(){
 			if(this.guiText.font.name=="ARLRDBD24"){
 				this.guiText.font=Resources.Load("fonts/ARLRDBD16",typeof(Font)) as Font;
 			}else if(this.guiText.font.name=="ARLRDBD18"){

@@ -86,7 +86,7 @@ public class GameSceneManager : MonoBehaviour {
     private int consecutiveGoal = 0;
 
     private int ballStopFlyingTime;
-    private bool ballCollideredLastFrame = false;
+    private bool ballCollidedLastFrame = false;
     
     private bool lastRoundMissed = false;
 
@@ -138,7 +138,7 @@ public class GameSceneManager : MonoBehaviour {
 		wind_flag_left = Resources.Load("wind/feng_4") as Texture2D;
 		wind_flag_right = Resources.Load("wind/feng_3") as Texture2D;
         initObjects();
-		initHitMessage ();
+		initHintMessage ();
 		container =new GameStuffContainer();
 
 		GUI_Texture_flick_result.active = false;
@@ -246,7 +246,7 @@ public class GameSceneManager : MonoBehaviour {
         consecutiveGoal = 0;
         scoreAddition = 1;
         lastRoundMissed = false;
-        ballCollideredLastFrame = false;
+        ballCollidedLastFrame = false;
 		gameMode = currentActivity.Call<int>("getGameModel");
         print("Game Mode" + gameMode);
     }
@@ -260,7 +260,7 @@ public class GameSceneManager : MonoBehaviour {
 		}
         ruleData = rule.getRuleData();
 		if (gameMode == GameSceneManager.PLAY_MODEL_SUDDEN_DEATH) {
-            stopSuddentDeathScoreAnimation();
+            stopSuddenDeathScoreAnimation();
         }
         
 
@@ -268,13 +268,13 @@ public class GameSceneManager : MonoBehaviour {
 		float distance = ruleData.distance * 0.8f;
 		Vector3 ballPosition = new Vector3(RUGBY_CYLINDER_CENTER_X + offset, ballStartPosition.y, RUGBY_CYLINDER_CENTER_Z + distance);
 		ball.transform.position = ballPosition;
-		float tmpRatio = Mathf.Sqrt(offset * offset + distance * distance);
-		float cosRatio = offset / tmpRatio;
-		float sinRatio = distance / tmpRatio;
+		float hypotenuse = Mathf.Sqrt(offset * offset + distance * distance);
+		float cosRatio = offset / hypotenuse;
+		float sinRatio = distance / hypotenuse;
 		mainCamera.transform.position = new Vector3(RUGBY_CYLINDER_CENTER_X + offset + 0.9f * cosRatio, ballPosition.y + 0.3f, ballPosition.z + 0.9f * sinRatio);
-		float anlge = Mathf.Atan(ruleData.offset * 1.0f / distance) * Mathf.Rad2Deg;
-		ball.transform.rotation = Quaternion.Euler(0, anlge + 30f, 0);
-		mainCamera.transform.rotation = Quaternion.Euler (-12f, 180f + anlge, 0f);
+		float angle = Mathf.Atan(ruleData.offset * 1.0f / distance) * Mathf.Rad2Deg;
+		ball.transform.rotation = Quaternion.Euler(0, angle + 30f, 0);
+		mainCamera.transform.rotation = Quaternion.Euler (-12f, 180f + angle, 0f);
 		mainCamera.camera.fieldOfView = 90f;
         
         backgroundSky.transform.position = backgroundSkyPosition;
@@ -282,7 +282,7 @@ public class GameSceneManager : MonoBehaviour {
         ball.rigidbody.isKinematic = true;  
 
 		windForce = Vector3.right * ruleData.wind_speed * 0.2f;
-        ballCollideredLastFrame = false;
+        ballCollidedLastFrame = false;
 
         /* change the score addition according to the consecutiveGoal*/
 
@@ -316,7 +316,7 @@ public class GameSceneManager : MonoBehaviour {
             ball.rigidbody.AddForce(windForce * 1.5f);
         }
         if (gameMode == PLAY_MODEL_TIME_ATTACK && timer != null) {
-            if (!timer.TearOut()) {
+            if (!timer.isTimeOut()) {
                 timer.elapse(Time.deltaTime);
             } else {
                 if (gameStatus != GAME_STATUS_TIME_OUT && gameStatus != 6) {
@@ -362,7 +362,7 @@ public class GameSceneManager : MonoBehaviour {
 			case GAME_STATUS_PREPARE:
             	if (Input.touchCount > 0)	{
 			        if (gameMode == PLAY_MODEL_SUDDEN_DEATH) {
-                        stopSuddentDeathScoreAnimation();
+                        stopSuddenDeathScoreAnimation();
 					}
                     if (Game_plane_score_addition != null) {
                         if (Game_plane_score_addition.active) {
@@ -403,7 +403,7 @@ public class GameSceneManager : MonoBehaviour {
             	prepareGame();
 				showHintMessage ();
 				if (gameMode == PLAY_MODEL_SUDDEN_DEATH) {
-                    stopSuddentDeathScoreAnimation();
+                    stopSuddenDeathScoreAnimation();
 				}
                 Game_anim_ball_goal.active = false;
             	gameStatus = GAME_STATUS_PREPARE;
@@ -433,8 +433,8 @@ public class GameSceneManager : MonoBehaviour {
         Vector3 lastFrameCameraRotation = mainCamera.transform.rotation.eulerAngles;
         Vector3 lastFrameCameraPosition = mainCamera.transform.position;
         
-        if (ballCollideredLastFrame) {
-            ballCollideredLastFrame = false;
+        if (ballCollidedLastFrame) {
+            ballCollidedLastFrame = false;
             cameraVelocity = Vector3.zero;
             return;
         }
@@ -490,9 +490,9 @@ public class GameSceneManager : MonoBehaviour {
             fingerEndY = UnityEngine.Random.value * UnityEngine.Screen.currentResolution.height;
         }
        
-        int tmp = 30;
-        float fingerSpeedX = fingerEndX * 1.0f / tmp;
-        float fingerSpeedY = fingerEndY * 1.0f / tmp;
+        int flickTime = 30;
+        float fingerSpeedX = fingerEndX * 1.0f / flickTime;
+        float fingerSpeedY = fingerEndY * 1.0f / flickTime;
 
 		launchBall(fingerSpeedX, fingerSpeedY);
 	}
@@ -526,9 +526,9 @@ public class GameSceneManager : MonoBehaviour {
 	{
 	    float fingerXDelta = fingerFlickEndPosition.x - fingerFlickStartPosition.x;
     	float fingerYDelta = fingerFlickEndPosition.y - fingerFlickStartPosition.y;
-    	int tmp = flickEndTime - flickStartTime;
-        float fingerSpeedX = fingerXDelta * 1.0f/ tmp;
-        float fingerSpeedY = fingerYDelta * 1.0f/ tmp;
+    	int flickTime = flickEndTime - flickStartTime;
+        float fingerSpeedX = fingerXDelta * 1.0f/ flickTime;
+        float fingerSpeedY = fingerYDelta * 1.0f/ flickTime;
 
 		launchBall(fingerSpeedX, fingerSpeedY);
 	}
@@ -544,19 +544,19 @@ public class GameSceneManager : MonoBehaviour {
 			}
 		}
 		float fingerToAirSeconds;
-		float tmpToHighestTime = Mathf.Sqrt(2f * peakHeight / DEFAULT_GRAVITY);
+		float toHighestTime = Mathf.Sqrt(2f * peakHeight / DEFAULT_GRAVITY);
 		if (peakHeight > 12f) {
 			float fallHeight = peakHeight - 12f;
 			float fallSeconds = Mathf.Sqrt(fallHeight / DEFAULT_GRAVITY);
-			fingerToAirSeconds = fallSeconds + tmpToHighestTime;
+			fingerToAirSeconds = fallSeconds + toHighestTime;
 		} else {
-			fingerToAirSeconds = tmpToHighestTime;
+			fingerToAirSeconds = toHighestTime;
 		}
-		float ball_xVelocity = ruleData.offset * 1.35f / fingerToAirSeconds + fingerSpeedX * 3.6f;
-		float ballYVelocity = DEFAULT_GRAVITY * tmpToHighestTime * 0.73f;
-		float ball_ZVelocity = (ruleData.distance * 0.7f + fingerSpeedY * ruleData.distance * 0.4f) / fingerToAirSeconds;
+		float ballXVelocity = ruleData.offset * 1.35f / fingerToAirSeconds + fingerSpeedX * 3.6f;
+		float ballYVelocity = DEFAULT_GRAVITY * toHighestTime * 0.73f;
+		float ballZVelocity = (ruleData.distance * 0.7f + fingerSpeedY * ruleData.distance * 0.4f) / fingerToAirSeconds;
 		ball.rigidbody.isKinematic = false;
-		ball.rigidbody.velocity = new Vector3(-1.0f * ball_xVelocity, ballYVelocity, -1.0f * ball_ZVelocity);
+		ball.rigidbody.velocity = new Vector3(-1.0f * ballXVelocity, ballYVelocity, -1.0f * ballZVelocity);
 	}
 
     void onBallFlying() {
@@ -645,7 +645,7 @@ public class GameSceneManager : MonoBehaviour {
     }
 
     public void onBallCollision() {
-        ballCollideredLastFrame = true;
+        ballCollidedLastFrame = true;
     }
     void onGoal(Vector3 pos) {
         print("OnGoal Start:" + Time.time);
@@ -722,7 +722,7 @@ public class GameSceneManager : MonoBehaviour {
     }
 
   
- 	void initHitMessage() {
+ 	void initHintMessage() {
 		gui_hint_text_distance = GameObject.Find("GUI_Text_distance");
 		gui_hint_texture_wind = GameObject.Find("GUI_Texture_wind");
 		gui_hint_text_wind = GameObject.Find ("GUI_Text_wind");
@@ -809,7 +809,7 @@ public class GameSceneManager : MonoBehaviour {
     void startSuddenDeathScoreAnimation() {
     }
 
-    void stopSuddentDeathScoreAnimation() {
+    void stopSuddenDeathScoreAnimation() {
     }
 
 }

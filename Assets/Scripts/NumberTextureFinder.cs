@@ -6,7 +6,7 @@ using UnityEngine;
 public class NumberTextureFinder{
 	private static Texture2D[] TIME_TEXTURES=new Texture2D[10];
 
-	public static Texture2D getNumberTexture2(int n){
+	public static Texture2D getNumberTexture(int n){
 		if(n<0||n>=10){
 			return null;
 		}

@@ -72,11 +72,11 @@ public class SuddenDeathRule : Rule{
 		if(currentMaxOffset>MAX_OFFSET_LENGTH){
 			currentMaxOffset=MAX_OFFSET_LENGTH;
 		}
-		var temp=Random.value*currentMaxOffset;
+		var offset=Random.value*currentMaxOffset;
 		if(Random.value<0.5f){
-			temp*=-1;
+			offset*=-1;
 		}
-		return temp;
+		return offset;
 	}
 	
 	private static float randomHardOffset(float distance){
@@ -86,10 +86,10 @@ public class SuddenDeathRule : Rule{
 		if(currentMaxOffset>MAX_OFFSET_LENGTH){
 			currentMaxOffset=MAX_OFFSET_LENGTH;
 		}
-		var temp=Random.value*currentMaxOffset;
+		var offset=Random.value*currentMaxOffset;
 		if(Random.value<0.5f){
-			temp*=-1;
+			offset*=-1;
 		}
-		return temp;
+		return offset;
 	}
 }

@@ -82,7 +82,7 @@ public class SuddenDeathSceneManager : BaseStuffManager {
 			int tmpScore=score;
 			for(int i=2;i>=digitNum;i--){
 				stuff[i].active=true;
-				stuff[i].guiTexture.texture=NumberTextureFinder.getNumberTexture2(tmpScore%10);
+				stuff[i].guiTexture.texture=NumberTextureFinder.getNumberTexture(tmpScore%10);
 				tmpScore/=10;
 			}
 			for(int i=digitNum-1;i>=0;i--){
@@ -91,7 +91,7 @@ public class SuddenDeathSceneManager : BaseStuffManager {
 		}
 		else{
 				stuff[2].active=true;
-				stuff[2].guiTexture.texture=NumberTextureFinder.getNumberTexture2(0);
+				stuff[2].guiTexture.texture=NumberTextureFinder.getNumberTexture(0);
 				stuff[1].active=false;
 				stuff[0].active=false;
 			}
@@ -104,7 +104,7 @@ public class SuddenDeathSceneManager : BaseStuffManager {
 		// freshScore runs.
 		currentScore=0;
 		this.container.GUI_SCORE[2].active=true;
-		this.container.GUI_SCORE[2].guiTexture.texture=NumberTextureFinder.getNumberTexture2(0);
+		this.container.GUI_SCORE[2].guiTexture.texture=NumberTextureFinder.getNumberTexture(0);
 		this.container.GUI_SCORE[1].active=false;
 		this.container.GUI_SCORE[0].active=false;
 		StatisticsPreference.setSuddenDeathHighScore(highScore);

@@ -57,11 +57,11 @@ public class TimeAttackRule : Rule{
 		if(currentMaxOffset>MAX_OFFSET_LENGTH){
 			currentMaxOffset=MAX_OFFSET_LENGTH;
 		}
-		float temp=(Random.value*currentMaxOffset);
+		float offset=(Random.value*currentMaxOffset);
 		if(Random.value<0.5f){
-			temp*=-1;
+			offset*=-1;
 		}
-		return temp;
+		return offset;
 	}
 	
 	private static float randomHardOffset(float distance){
@@ -69,10 +69,10 @@ public class TimeAttackRule : Rule{
 		if(currentMaxOffset>MAX_OFFSET_LENGTH){
 			currentMaxOffset=MAX_OFFSET_LENGTH;
 		}
-		float temp=(Random.value*currentMaxOffset);
+		float offset=(Random.value*currentMaxOffset);
 		if(Random.value<0.5f){
-			temp*=-1;
+			offset*=-1;
 		}
-		return temp;
+		return offset;
 	}
 }

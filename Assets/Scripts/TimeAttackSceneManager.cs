@@ -88,7 +88,7 @@ using UnityEngine;
 			int tmpScore=score;
 			for(int i=2;i>=digitNum;i--){
 				stuff[i].active=true;
-				stuff[i].guiTexture.texture=NumberTextureFinder.getNumberTexture2(tmpScore%10);
+				stuff[i].guiTexture.texture=NumberTextureFinder.getNumberTexture(tmpScore%10);
 				tmpScore/=10;
 			}
 			for(int i=0;i<digitNum;i++){
@@ -100,7 +100,7 @@ using UnityEngine;
 		}
 		else{
 				stuff[2].active=true;
-				stuff[2].guiTexture.texture=NumberTextureFinder.getNumberTexture2(0);
+				stuff[2].guiTexture.texture=NumberTextureFinder.getNumberTexture(0);
 				stuff[1].active=false;
 				stuff[0].active=false;
 			}

@@ -1,7 +1,7 @@
 /*
  * A one-minute countdown kept in milliseconds, drawn as three digit images (a minute digit and two
  * second digits) that it finds by scene object name when constructed. The owner calls elapse each
- * frame, polls TearOut to detect the end, and uses begin and setPause to restart and hold it.
+ * frame, polls isTimeOut to detect the end, and uses begin and setPause to restart and hold it.
  */
 using UnityEngine;
 
@@ -51,7 +51,7 @@ public class Timer {
 		drawTime();
 	}
 	
-	public bool TearOut(){
+	public bool isTimeOut(){
 		return hasEnd;
 	}
 	

@@ -7,9 +7,9 @@ using UnityEngine;
 [System.Serializable]
 public class UVAnimationer : MonoBehaviour {
     public void Update() {
-        Vector2 vector2 = renderer.material.mainTextureOffset;
-        vector2 += new Vector2(1, 0) * Time.deltaTime;
-        renderer.material.mainTextureOffset = vector2;
+        Vector2 offset = renderer.material.mainTextureOffset;
+        offset += new Vector2(1, 0) * Time.deltaTime;
+        renderer.material.mainTextureOffset = offset;
     }
     
     public void Main() {}
