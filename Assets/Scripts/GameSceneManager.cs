@@ -79,7 +79,7 @@ public class GameSceneManager : MonoBehaviour {
     private BaseStuffManager currentSceneManager;
     private Timer timer;
 
-    private int gameMode = GAME_STATUS_PREPARE;
+    private int gameMode = PLAY_MODEL_WAIT;
     private int gameStatus = GAME_STATUS_PREPARE;
 
     private int scoreAddition;
@@ -319,7 +319,7 @@ public class GameSceneManager : MonoBehaviour {
             if (!timer.isTimeOut()) {
                 timer.elapse(Time.deltaTime);
             } else {
-                if (gameStatus != GAME_STATUS_TIME_OUT && gameStatus != 6) {
+                if (gameStatus != GAME_STATUS_TIME_OUT && gameStatus != GAME_STATUS_GAME_OVER) {
                     GUI_Texture_time_up_board.active = true;
                     GUI_Texture_time_up_board.animation.Play();
                     currentActivity.Call("showFeatureView");
@@ -776,7 +776,7 @@ public class GameSceneManager : MonoBehaviour {
         
 		int tmpGameMode = gameMode;
         
-		gameMode = GAME_STATUS_PREPARE;
+		gameMode = PLAY_MODEL_WAIT;
         int currentScore = currentSceneManager.getHighScore();
         currentActivity.Call("setHighScore", tmpGameMode, currentScore);
         currentActivity.Call("setHighScore", 11, StatisticsPreference.getTotalFlick());

@@ -25,10 +25,10 @@ public abstract class Rule {
 			Rule rule=null;
 			// Model 1 and any unknown number give sudden death; 2 gives time attack.
 			switch(model){
-				case 1://SUDDEN_DEATH
+				case GameSceneManager.PLAY_MODEL_SUDDEN_DEATH:
 					rule=new SuddenDeathRule();
 					break;
-				case 2://TIME_ATTACK
+				case GameSceneManager.PLAY_MODEL_TIME_ATTACK:
 					rule=new TimeAttackRule();
 					break;
 				default:

@@ -41,7 +41,7 @@ public class SuddenDeathRule : Rule{
 		float offset=randomMediumOffset(distance);
 		float wind_speed=(10*Random.value);
 		
-		if (wind_speed>7) wind_speed-=10;
+		if (wind_speed>MAX_WIND_SPEED) wind_speed-=10;
 		
 		temp.distance=(int)distance;
 		temp.offset=(int)offset;
@@ -60,7 +60,7 @@ public class SuddenDeathRule : Rule{
 		
 		// Wraps the 7 to 10 tail to -3 to 0, so wind spans about -3 to 7; the int cast truncates
 		// toward zero.
-		if (wind_speed>7) wind_speed-=10;
+		if (wind_speed>MAX_WIND_SPEED) wind_speed-=10;
 		
 		temp.distance=(int)distance;
 		temp.offset=(int)offset;
@@ -82,7 +82,7 @@ public class SuddenDeathRule : Rule{
 	private static float randomHardOffset(float distance){
 		// Tan of 45 degrees is 1, so the limit is the distance capped at 25: distance 18 allows up
 		// to 18 and distance 30 up to 25; a coin flip then picks the side.
-		var currentMaxOffset=Mathf.Tan(45 *Mathf.Deg2Rad)*distance;
+		var currentMaxOffset=Mathf.Tan(MAX_OFFSET_ANGLE *Mathf.Deg2Rad)*distance;
 		if(currentMaxOffset>MAX_OFFSET_LENGTH){
 			currentMaxOffset=MAX_OFFSET_LENGTH;
 		}

@@ -43,7 +43,7 @@ public class TimeAttackRule : Rule{
 		float distance=(LONGEST_DISTANCE-SHORTEST_DISTANCE)*Random.value+SHORTEST_DISTANCE;
 		float offset=randomHardOffset(distance);
 		// Wind here is only non-negative, from 0 to 7, unlike in sudden death.
-		float wind_speed=7*Random.value;
+		float wind_speed=MAX_WIND_SPEED*Random.value;
 		
 		temp.distance=(int)distance;
 		temp.offset=(int)offset;
@@ -65,7 +65,7 @@ public class TimeAttackRule : Rule{
 	}
 	
 	private static float randomHardOffset(float distance){
-		float currentMaxOffset=Mathf.Tan(45 *Mathf.Deg2Rad)*distance;
+		float currentMaxOffset=Mathf.Tan(MAX_OFFSET_ANGLE *Mathf.Deg2Rad)*distance;
 		if(currentMaxOffset>MAX_OFFSET_LENGTH){
 			currentMaxOffset=MAX_OFFSET_LENGTH;
 		}

@@ -27,31 +27,31 @@ public class WordTexture {
 		// An id with no case, such as 0, leaves its slot null and returns null; a failed load also
 		// returns null and is tried again on the next call.
 		switch(word){
-		case 1:
+		case TEXTURE_WORD_GOOD:
 			textures[word]=Resources.Load("game/good") as Texture2D;
 			break;
-		case 2:
+		case TEXTURE_WORD_GREAT:
 			textures[word]=Resources.Load("game/great") as Texture2D;
 			break;
-		case 4:
+		case TEXTURE_WORD_MISSED:
 			textures[word]=Resources.Load("game/missed") as Texture2D;
 			break;
-		case 3:
+		case TEXTURE_WORD_PERFECT:
 			textures[word]=Resources.Load("game/perfect") as Texture2D;
 			break;
-		case 5:
+		case TEXTURE_WORD_GO:
 			textures[word]=Resources.Load("game/go") as Texture2D;
 			break;
-		case 9:
+		case TEXTURE_WORD_TIME_UP:
 			textures[word]=Resources.Load("game/time_up") as Texture2D;
 			break;
-		case 6:
+		case TEXTURE_WORD_MULTI_2:
 			textures[word]=Resources.Load("game/x2") as Texture2D;
 			break;
-		case 7:
+		case TEXTURE_WORD_MULTI_3:
 			textures[word]=Resources.Load("game/x3") as Texture2D;
 			break;
-		case 8:
+		case TEXTURE_WORD_MULTI_4:
 			textures[word]=Resources.Load("game/x4") as Texture2D;
 			break;	
 		default:
