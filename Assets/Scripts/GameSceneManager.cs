@@ -169,15 +169,13 @@ public class GameSceneManager : MonoBehaviour {
         screenWidth = Screen.currentResolution.width;
         screenHeight = Screen.currentResolution.height;
 
-        screenWidthScale = screenWidth / 480 * 1.0f;
-        screenHeightScale = screenHeight / 800 * 1.0f;
+        screenWidthScale = screenWidth / 480;
+        screenHeightScale = screenHeight / 800;
 
         rule = Rule.createRule(gameMode);
 
-        Vector3 ballPosition = ball.transform.position;
-        ballStartPosition = new Vector3(ballPosition.x, ballPosition.y, ballPosition.z);
-        Quaternion ballQuaternion = ball.transform.rotation;
-        ballStartQuaternion = new Quaternion(ballQuaternion.x, ballQuaternion.y, ballQuaternion.z, ballQuaternion.w);
+        ballStartPosition = ball.transform.position;
+        ballStartQuaternion = ball.transform.rotation;
 
         onNewGame();
         prepareScene();
@@ -272,7 +270,7 @@ public class GameSceneManager : MonoBehaviour {
 		float cosRatio = offset / hypotenuse;
 		float sinRatio = distance / hypotenuse;
 		mainCamera.transform.position = new Vector3(RUGBY_CYLINDER_CENTER_X + offset + 0.9f * cosRatio, ballPosition.y + 0.3f, ballPosition.z + 0.9f * sinRatio);
-		float angle = Mathf.Atan(ruleData.offset * 1.0f / distance) * Mathf.Rad2Deg;
+		float angle = Mathf.Atan(ruleData.offset / distance) * Mathf.Rad2Deg;
 		ball.transform.rotation = Quaternion.Euler(0, angle + 30f, 0);
 		mainCamera.transform.rotation = Quaternion.Euler (-12f, 180f + angle, 0f);
 		mainCamera.camera.fieldOfView = 90f;
@@ -491,8 +489,8 @@ public class GameSceneManager : MonoBehaviour {
         }
        
         int flickTime = 30;
-        float fingerSpeedX = fingerEndX * 1.0f / flickTime;
-        float fingerSpeedY = fingerEndY * 1.0f / flickTime;
+        float fingerSpeedX = fingerEndX / flickTime;
+        float fingerSpeedY = fingerEndY / flickTime;
 
 		launchBall(fingerSpeedX, fingerSpeedY);
 	}
@@ -527,8 +525,8 @@ public class GameSceneManager : MonoBehaviour {
 	    float fingerXDelta = fingerFlickEndPosition.x - fingerFlickStartPosition.x;
     	float fingerYDelta = fingerFlickEndPosition.y - fingerFlickStartPosition.y;
     	int flickTime = flickEndTime - flickStartTime;
-        float fingerSpeedX = fingerXDelta * 1.0f/ flickTime;
-        float fingerSpeedY = fingerYDelta * 1.0f/ flickTime;
+        float fingerSpeedX = fingerXDelta / flickTime;
+        float fingerSpeedY = fingerYDelta / flickTime;
 
 		launchBall(fingerSpeedX, fingerSpeedY);
 	}
@@ -686,7 +684,7 @@ public class GameSceneManager : MonoBehaviour {
         Game_anim_ball_goal.transform.position = pos;
 		Game_anim_ball_goal.animation.Play();
             
-        currentSceneManager.onGoal(1 * scoreAddition);          
+        currentSceneManager.onGoal(scoreAddition);          
         gameStatus = GAME_STATUS_ANIMATION;          
 
     }

@@ -13,14 +13,12 @@ public class ImageScale : MonoBehaviour {
 		
 		void Awake(){
 		float screenW,screenH,scaleW,scaleH,oldW,oldH,newW,newH;
-		var res=Screen.currentResolution;
-		screenW=res.width;
+		screenW=Screen.currentResolution.width;
 		screenH=Screen.currentResolution.height;
 		// Example: a screen 960 wide doubles the width.
 		scaleW=screenW/480.0f;
 		scaleH=screenH/800.0f;
-		Rect rect=this.guiTexture.pixelInset;
-		oldW=rect.width;
+		oldW=this.guiTexture.pixelInset.width;
 		oldH=this.guiTexture.pixelInset.height;
 		newW=oldW*scaleW;
 		newH=oldH*scaleH;

@@ -55,13 +55,12 @@ public class LinearSpring {
 		}
 		
 		// Normalises dir; damper is the relative velocity's component along dir, times damping.
-		dir = dir/(currentDistance/1.0f);
+		dir = dir/currentDistance;
 		var vdot=Vector3.Dot(relVelocity,dir);
 		var damper=vdot * damping;
 		
 		// Example: ideal distance 2, current distance 3, reactionForce 10, baseForce 0 and no
 		// velocity give a force of 10 toward b.
-		Vector3 reaction=dir * (baseForce + dist * reactionForce - damper);
-		return reaction;
+		return dir * (baseForce + dist * reactionForce - damper);
 		}
 }
