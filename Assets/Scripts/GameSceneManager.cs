@@ -382,7 +382,7 @@ public class GameSceneManager : MonoBehaviour {
                 ballStopFlyingTime = Environment.TickCount;
 	        	break;
         	case GAME_STATUS_ANIMATION:
-				if (!WordAnimation.animationing) {
+				if (!WordAnimation.animating) {
     		    	print("Animation start:" + Time.time);
 					if (Environment.TickCount - ballStopFlyingTime > 1500) {
     		        	gameStatus = GAME_STATUS_ROUND_END; 

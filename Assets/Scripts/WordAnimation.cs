@@ -1,12 +1,12 @@
 /*
- * Static flags shared by every instance: animated records a start since Awake, and animationing
+ * Static flags shared by every instance: animated records a start since Awake, and animating
  * tells whether an animation is running.
  */
 using UnityEngine;
 
 public class WordAnimation : MonoBehaviour {
 		
-		public static bool animationing;
+		public static bool animating;
 		public static bool animated;
 	
 		void Awake(){
@@ -14,13 +14,13 @@ public class WordAnimation : MonoBehaviour {
 		}
 		
 		private void startAnimation(){
-			animationing=true;
+			animating=true;
 			animated=true;
 		}
 		
 		
 		public void endAnimation(){
-			animationing=false;
+			animating=false;
 			
 		}
 }
